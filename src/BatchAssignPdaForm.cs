@@ -1,15 +1,12 @@
 namespace Torvoza.Wms
 {
-    using DevExpress.Data;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
-    using DevExpress.XtraEditors.DXErrorProvider;
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
-    using DevExpress.XtraGrid.Views.Layout;
     using DevExpress.XtraLayout;
     using Torvoza.Common;
     using Torvoza.Controls;

@@ -1,0 +1,8 @@
+namespace Torvoza.Controls
+{
+    using DevExpress.XtraGrid;
+
+    public class DevGridControl : GridControl
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torvoza.Controls
+{
+    // The product's base form.
+    public class Form : System.Windows.Forms.Form
+    {
+    }
+}
