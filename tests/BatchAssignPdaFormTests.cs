@@ -2,6 +2,7 @@ namespace Torvoza.Wms.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Data;
     using System.Linq;
     using System.Reflection;
@@ -9,9 +10,30 @@ namespace Torvoza.Wms.Tests
     using Xunit;
 
     // Drives the dialog as a user would, against the database of db/start.sh with example/scanners.sql.
-    public class BatchAssignPdaFormTests
+    public class BatchAssignPdaFormTests : IDisposable
     {
         private readonly List<string> messages = new List<string>();
+        private readonly Timer messageCloser = new Timer();
+
+        // Answers each message box that the dialog shows and keeps its text.
+        public BatchAssignPdaFormTests()
+        {
+            this.messageCloser.Interval = 50;
+            this.messageCloser.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    this.messages.Add((string) box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            this.messageCloser.Start();
+        }
+
+        public void Dispose()
+        {
+            this.messageCloser.Dispose();
+        }
 
         [Fact]
         public void OpensWithOneRowPerBillAndOnlyMachineIdEditable()
@@ -32,7 +54,143 @@ namespace Torvoza.Wms.Tests
             }
         }
 
+        [Fact]
+        public void PickingACriterionRegroupsAndDeleteEmptiesTheGrid()
+        {
+            using (BatchAssignPdaForm form = Open(false))
+            {
+                DataGridView grid = Grid(form);
+                string[] captions = { "货号", "颜色说明", "库位名称", "货架编号" };
+                int[] groups = { 3, 4, 3, 3 };
+                for (int criterion = 1; criterion <= 4; criterion++)
+                {
+                    Criteria(form).SelectedIndex = criterion;
+                    Assert.Equal(groups[criterion - 1], grid.Rows.Count);
+                    Assert.Contains(captions[criterion - 1], grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText));
+                }
+                Click(form, "btnDelete");
+                Assert.Equal(0, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void AKnownScannerFillsItsNameAndAnUnknownOneIsRefused()
+        {
+            using (BatchAssignPdaForm form = Open(false))
+            {
+                DataGridView grid = Grid(form);
+                Assert.Contains("P02", Enter(grid, 0, "P01").AutoCompleteCustomSource.Cast<string>());
+                grid.CurrentCell = grid[0, 1];
+                Assert.Equal("一号扫描枪", grid[grid.Columns["MachineName"].Index, 0].Value);
+                Enter(grid, 0, "X9");
+                grid.CurrentCell = grid[0, 1];
+                Assert.Equal(new[] { "该机器编号不存在" }, this.messages);
+                Assert.True(grid.IsCurrentCellInEditMode);
+                Assert.Equal("该机器编号不存在", grid.CurrentCell.ErrorText);
+                Assert.Equal(string.Empty, grid[grid.Columns["MachineName"].Index, 0].Value);
+            }
+        }
+
+        [Fact]
+        public void AssignAsksForAMissingScannerThenReturnsTheGroups()
+        {
+            using (BatchAssignPdaForm form = Create(false))
+            {
+                Assert.Equal(DialogResult.OK, Dialog(form, delegate
+                {
+                    DataGridView grid = Grid(form);
+                    Enter(grid, 1, "P02");
+                    Click(form, "btnAssign");
+                    Assert.Equal(new[] { "请输入机器编号" }, this.messages);
+                    Assert.Equal(0, grid.CurrentCell.RowIndex);
+                    Assert.Equal("MachineID", grid.CurrentCell.OwningColumn.Name);
+                    Enter(grid, 0, "P01");
+                    Click(form, "btnAssign");
+                }));
+                Assert.Equal(new[] { "P01", "P02" }, form.ReturnTable.Rows.Cast<DataRow>().Select(row => row["MachineID"]));
+                Assert.Equal(new[] { "一号扫描枪", "二号扫描枪" }, form.ReturnTable.Rows.Cast<DataRow>().Select(row => row["MachineName"]));
+                Assert.Equal((short) 0, form.Type);
+            }
+        }
+
+        [Fact]
+        public void CancelClosesTheDialog()
+        {
+            using (BatchAssignPdaForm form = Create(false))
+            {
+                Assert.Equal(DialogResult.Cancel, Dialog(form, delegate { Click(form, "btnCancel"); }));
+            }
+        }
+
+        [Fact]
+        public void AssignFocusesTheGroupWithoutAScannerInASortedGrid()
+        {
+            using (BatchAssignPdaForm form = Open(false))
+            {
+                DataGridView grid = Grid(form);
+                grid.Sort(grid.Columns["BillID"], ListSortDirection.Descending);
+                Enter(grid, 0, "P02");
+                Click(form, "btnAssign");
+                Assert.Equal("B1", grid.CurrentRow.Cells["BillID"].Value);
+                Assert.Equal(new[] { "请输入机器编号" }, this.messages);
+            }
+        }
+
+        private static void Click(Form form, string name)
+        {
+            Button button = (Button) form.Controls.Find(name, true)[0];
+            button.Focus();
+            button.PerformClick();
+        }
+
+        // Types text into a group's MachineID cell, leaving its editor open.
+        private static TextBox Enter(DataGridView grid, int row, string text)
+        {
+            grid.Focus();
+            grid.CurrentCell = grid[grid.Columns["MachineID"].Index, row];
+            grid.BeginEdit(true);
+            TextBox editor = (TextBox) grid.EditingControl;
+            editor.Text = text;
+            return editor;
+        }
+
+        // Shows the form as a dialog and runs the steps in it; a dialog that they leave open ends with Abort.
+        private static DialogResult Dialog(Form form, Action steps)
+        {
+            Exception failure = null;
+            Timer abort = new Timer();
+            abort.Interval = 2000;
+            abort.Tick += delegate { form.DialogResult = DialogResult.Abort; };
+            form.Shown += delegate
+            {
+                try
+                {
+                    steps();
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                abort.Start();
+            };
+            DialogResult result = form.ShowDialog();
+            abort.Dispose();
+            if (failure != null)
+            {
+                throw failure;
+            }
+            return result;
+        }
+
         private static BatchAssignPdaForm Open(bool down)
+        {
+            BatchAssignPdaForm form = Create(down);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static BatchAssignPdaForm Create(bool down)
         {
             DataTable lines = new DataTable();
             foreach (string field in "BillID Goods_No Goods_Name ColorID Color StorageAreasNo StorageAreasName ShelfID ShelfNo MachineID MachineName".Split(' '))
@@ -45,8 +203,6 @@ namespace Torvoza.Wms.Tests
             lines.Rows.Add("B2", "G1", "衬衫", "C1", "红", "A1", "一区", "S1", "H1", "", "");
             BatchAssignPdaForm form = new BatchAssignPdaForm(lines);
             form.IsDownAssign = down;
-            form.Show();
-            Application.DoEvents();
             return form;
         }
 

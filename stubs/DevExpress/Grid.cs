@@ -2,7 +2,6 @@
 // it holds only what this project calls.
 namespace DevExpress.XtraGrid
 {
-    using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
     using DevExpress.XtraEditors.Controls;
@@ -49,7 +48,8 @@ namespace DevExpress.XtraGrid
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
             base.OnCellValidating(e);
-            if (this.IsCurrentCellDirty)
+            // A cell counts as edited when its editor holds another value than the cell.
+            if (!object.Equals(e.FormattedValue, this[e.ColumnIndex, e.RowIndex].FormattedValue))
             {
                 BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
                 ((GridView) this.MainView).RaiseValidatingEditor(args);
@@ -66,16 +66,6 @@ namespace DevExpress.XtraGrid
             if (edit != null && edit.TextEditStyle == TextEditStyles.Standard && e.Control is TextBox)
             {
                 edit.Offer((TextBox) e.Control);
-            }
-        }
-
-        // What was typed reaches the data source when the grid loses focus.
-        protected override void OnLeave(EventArgs e)
-        {
-            base.OnLeave(e);
-            if (this.EndEdit() && this.DataSource != null)
-            {
-                this.BindingContext[this.DataSource].EndCurrentEdit();
             }
         }
     }
