@@ -94,19 +94,18 @@ namespace Torvoza.Wms.Tests
         [Fact]
         public void AssignAsksForAMissingScannerThenReturnsTheGroups()
         {
-            using (BatchAssignPdaForm form = Create(false))
+            using (BatchAssignPdaForm form = Open(false))
             {
-                Assert.Equal(DialogResult.OK, Dialog(form, delegate
-                {
-                    DataGridView grid = Grid(form);
-                    Enter(grid, 1, "P02");
-                    Click(form, "btnAssign");
-                    Assert.Equal(new[] { "请输入机器编号" }, this.messages);
-                    Assert.Equal(0, grid.CurrentCell.RowIndex);
-                    Assert.Equal("MachineID", grid.CurrentCell.OwningColumn.Name);
-                    Enter(grid, 0, "P01");
-                    Click(form, "btnAssign");
-                }));
+                DataGridView grid = Grid(form);
+                Enter(grid, 1, "P02");
+                Click(form, "btnAssign");
+                Assert.Equal(new[] { "请输入机器编号" }, this.messages);
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.Equal(0, grid.CurrentCell.RowIndex);
+                Assert.Equal("MachineID", grid.CurrentCell.OwningColumn.Name);
+                Enter(grid, 0, "P01");
+                Click(form, "btnAssign");
+                Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal(new[] { "P01", "P02" }, form.ReturnTable.Rows.Cast<DataRow>().Select(row => row["MachineID"]));
                 Assert.Equal(new[] { "一号扫描枪", "二号扫描枪" }, form.ReturnTable.Rows.Cast<DataRow>().Select(row => row["MachineName"]));
                 Assert.Equal((short) 0, form.Type);
@@ -118,7 +117,8 @@ namespace Torvoza.Wms.Tests
         {
             using (BatchAssignPdaForm form = Create(false))
             {
-                Assert.Equal(DialogResult.Cancel, Dialog(form, delegate { Click(form, "btnCancel"); }));
+                form.Shown += delegate { Click(form, "btnCancel"); };
+                Assert.Equal(DialogResult.Cancel, form.ShowDialog());
             }
         }
 
@@ -152,34 +152,6 @@ namespace Torvoza.Wms.Tests
             TextBox editor = (TextBox) grid.EditingControl;
             editor.Text = text;
             return editor;
-        }
-
-        // Shows the form as a dialog and runs the steps in it; a dialog that they leave open ends with Abort.
-        private static DialogResult Dialog(Form form, Action steps)
-        {
-            Exception failure = null;
-            Timer abort = new Timer();
-            abort.Interval = 2000;
-            abort.Tick += delegate { form.DialogResult = DialogResult.Abort; };
-            form.Shown += delegate
-            {
-                try
-                {
-                    steps();
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-                abort.Start();
-            };
-            DialogResult result = form.ShowDialog();
-            abort.Dispose();
-            if (failure != null)
-            {
-                throw failure;
-            }
-            return result;
         }
 
         private static BatchAssignPdaForm Open(bool down)

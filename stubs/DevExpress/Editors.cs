@@ -76,7 +76,7 @@ namespace DevExpress.XtraEditors
                 {
                     Button delete = new Button();
                     delete.Name = "btnDelete";
-                    delete.Text = "×";
+                    delete.Text = "X";
                     delete.Width = this.Height;
                     delete.Dock = DockStyle.Right;
                     delete.Click += delegate { this.EditValue = null; };
