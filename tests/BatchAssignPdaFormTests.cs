@@ -68,6 +68,7 @@ namespace Torvoza.Wms.Tests
                     Assert.Equal(groups[criterion - 1], grid.Rows.Count);
                     Assert.Contains(captions[criterion - 1], grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText));
                 }
+                Assert.Equal((short) 4, form.Type);
                 Click(form, "btnDelete");
                 Assert.Equal(0, grid.Rows.Count);
             }

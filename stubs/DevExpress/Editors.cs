@@ -143,7 +143,20 @@ namespace DevExpress.XtraEditors.Repository
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraGrid.Views.Grid;
 
-    public class RepositoryItemLookUpEdit
+    public class RepositoryItemLookUpEditBase
+    {
+        public object DataSource { get; set; }
+
+        public string ValueMember { get; set; }
+
+        public string DisplayMember { get; set; }
+
+        public string NullText { get; set; }
+
+        public TextEditStyles TextEditStyle { get; set; }
+    }
+
+    public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
     {
         private readonly LookUpEdit owner;
 
@@ -155,17 +168,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public List<EditorButton> Buttons { get; private set; }
 
-        public object DataSource { get; set; }
-
-        public string ValueMember { get; set; }
-
-        public string DisplayMember { get; set; }
-
-        public string NullText { get; set; }
-
         public bool ShowHeader { get; set; }
-
-        public TextEditStyles TextEditStyle { get; set; }
 
         public void PopulateColumns()
         {
@@ -181,22 +184,12 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemGridLookUpEdit
+    public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
     {
         public RepositoryItemGridLookUpEdit()
         {
             this.View = new GridView();
         }
-
-        public object DataSource { get; set; }
-
-        public string ValueMember { get; set; }
-
-        public string DisplayMember { get; set; }
-
-        public string NullText { get; set; }
-
-        public TextEditStyles TextEditStyle { get; set; }
 
         public GridView View { get; private set; }
 

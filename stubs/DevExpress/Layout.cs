@@ -119,6 +119,11 @@ namespace DevExpress.XtraLayout.Utils
 {
     public struct Padding
     {
+        public readonly int Left;
+        public readonly int Right;
+        public readonly int Top;
+        public readonly int Bottom;
+
         public Padding(int left, int right, int top, int bottom)
         {
             this.Left = left;
@@ -126,14 +131,6 @@ namespace DevExpress.XtraLayout.Utils
             this.Top = top;
             this.Bottom = bottom;
         }
-
-        public int Left { get; private set; }
-
-        public int Right { get; private set; }
-
-        public int Top { get; private set; }
-
-        public int Bottom { get; private set; }
     }
 }
 
