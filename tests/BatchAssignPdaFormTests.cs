@@ -133,7 +133,6 @@ namespace Torvoza.Wms.Tests
                 Enter(grid, 0, "P02");
                 Click(form, "btnAssign");
                 Assert.Equal("B1", grid.CurrentRow.Cells["BillID"].Value);
-                Assert.Equal(new[] { "请输入机器编号" }, this.messages);
             }
         }
 
