@@ -59,7 +59,7 @@ namespace Torvoza.Wms
             this.lueGroupBy.Properties.ShowHeader = false;
             this.lueGroupBy.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             // Setting the value here raises EditValueChanged, so the grid is first built during
-            // Load. It is boxed as short because the Type getter unboxes it as short.
+            // Load.
             this.lueGroupBy.EditValue = (short) 0;
         }
 
@@ -312,6 +312,10 @@ namespace Torvoza.Wms
             // discards earlier assignments.
             this.dgList.DataSource = table;
             this.gvList.PopulateColumns();
+            if (table == null)
+            {
+                return;
+            }
             string str3 = "入库单号";
             // _IsDownAssign must be set before the form loads, because Load builds the grid and
             // its captions. It selects the outbound document caption instead of the inbound one.
@@ -403,9 +407,8 @@ namespace Torvoza.Wms
         {
             get
             {
-                // This unboxes EditValue directly, so it needs a selection whose boxed value is a
-                // short.
-                return (short) this.lueGroupBy.EditValue;
+                // This converts EditValue, so a string ID works too, and a cleared selection gives 0.
+                return Convert.ToInt16(this.lueGroupBy.EditValue);
             }
         }
     }

@@ -71,6 +71,8 @@ namespace Torvoza.Wms.Tests
                 Assert.Equal((short) 4, form.Type);
                 Click(form, "btnDelete");
                 Assert.Equal(0, grid.Rows.Count);
+                Assert.Equal(0, grid.Columns.Count);
+                Assert.Equal((short) 0, form.Type);
             }
         }
 

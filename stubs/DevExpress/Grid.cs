@@ -262,13 +262,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void PopulateColumns()
         {
+            this.Columns.Clear();
+            this.GridControl.Columns.Clear();
             DataTable table = this.GridControl.DataSource as DataTable;
             if (table == null)
             {
                 return;
             }
-            this.Columns.Clear();
-            this.GridControl.Columns.Clear();
             foreach (DataColumn dataColumn in table.Columns)
             {
                 GridColumn column = new GridColumn(dataColumn.ColumnName);
