@@ -67,7 +67,7 @@ namespace Torvoza.Wms
         {
             // This finds the first group still without a scanner. OK is returned only once every
             // group has a non-empty MachineID.
-            DataRow row = GenericCommon.GetDataRowByDataTableSelect((DataTable) this.dgList.DataSource, string.Format("IsNull(MachineID, '') = ''", new object[0]));
+            DataRow row = GenericCommon.GetDataRowByDataTableSelect((DataTable) this.dgList.DataSource, "IsNull(MachineID, '') = ''");
             if (row != null)
             {
                 // Rows.IndexOf gives a data-source index. GetRowHandle turns it into a view
@@ -276,25 +276,24 @@ namespace Torvoza.Wms
             DataTable table = null;
             // A null value, such as after the Delete button clears the editor, leaves table null
             // and empties the grid.
-            string str = ConvertService.ConvertToString(this.lueGroupBy.EditValue);
-            string str2 = str;
-            if (str2 != null)
+            string groupBy = ConvertService.ConvertToString(this.lueGroupBy.EditValue);
+            if (groupBy != null)
             {
-                if (!(str2 == "0"))
+                if (groupBy != "0")
                 {
-                    if (str2 == "1")
+                    if (groupBy == "1")
                     {
                         table = GenericCommon.GroupByTable(this._DataSource, new string[] { "BillID", "Goods_No" }, null, new string[] { "BillID", "Goods_No", "Goods_Name", "MachineID", "MachineName" });
                     }
-                    else if (str2 == "2")
+                    else if (groupBy == "2")
                     {
                         table = GenericCommon.GroupByTable(this._DataSource, new string[] { "BillID", "Goods_No", "ColorID" }, null, new string[] { "BillID", "Goods_No", "Goods_Name", "ColorID", "Color", "MachineID", "MachineName" });
                     }
-                    else if (str2 == "3")
+                    else if (groupBy == "3")
                     {
                         table = GenericCommon.GroupByTable(this._DataSource, new string[] { "BillID", "StorageAreasNo" }, null, new string[] { "BillID", "StorageAreasNo", "StorageAreasName", "MachineID", "MachineName" });
                     }
-                    else if (str2 == "4")
+                    else if (groupBy == "4")
                     {
                         // The grouping key is ShelfNo, but ShelfID is still carried into the
                         // result.
@@ -316,18 +315,18 @@ namespace Torvoza.Wms
             {
                 return;
             }
-            string str3 = "入库单号";
+            string billCaption = "入库单号";
             // _IsDownAssign must be set before the form loads, because Load builds the grid and
             // its captions. It selects the outbound document caption instead of the inbound one.
             if (this._IsDownAssign)
             {
-                str3 = "出库单号";
+                billCaption = "出库单号";
             }
             GenericCommon.GridViewSetCaption(this.gvList, "", new string[] { 
                 "BillID", "Goods_No", "Goods_Name", "ColorID", "Color", "Long", "Size", "ShelfID", "ShelfNo", "Quantity", 
                 "StorageAreasNo", "StorageAreasName", "MachineID", "MachineName"
              }, new string[] { 
-                str3, "货号", "货品名称", "颜色编号", "颜色说明", "内长", "尺码", "货架内部编号", "货架编号", "数量", "库位编号", 
+                billCaption, "货号", "货品名称", "颜色编号", "颜色说明", "内长", "尺码", "货架内部编号", "货架编号", "数量", "库位编号", 
                 "库位名称", "机器编号", "机器名称"
              });
             GenericCommon.GridViewBestFitColumns(this.gvList);
